@@ -52,6 +52,11 @@ namespace Levels
             }
         }
 
+        private void Start()
+        {
+            // The level scene starts the level chosen in the level selection menu.
+            StartLevel(Game.SettingsManager.instance.levelIndex);
+        }
 
         private void Update()
         {

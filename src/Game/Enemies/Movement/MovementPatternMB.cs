@@ -1,5 +1,4 @@
 using System;
-using Game.Enemies.Attacks;
 using Levels;
 using UnityEngine;
 

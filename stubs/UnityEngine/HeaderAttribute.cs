@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.HeaderAttribute: an editor hint.
+using System;
+
+namespace UnityEngine
+{
+    public sealed class HeaderAttribute : Attribute
+    {
+        public HeaderAttribute(string header)
+        {
+        }
+    }
+}
