@@ -1,4 +1,5 @@
 using System;
+using Game.Effects;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -38,6 +39,30 @@ namespace Tests
                 elapsed += Program.Frame;
             }
             return elapsed;
+        }
+
+        /// <summary>
+        /// A point away from the arena, so that the level's enemies stay out of the way.
+        /// </summary>
+        protected static Vector3 At(float x, float y, float z) => new Vector3(100 + x, y, z);
+
+        protected static GameObject Body(string name, Vector3 position)
+        {
+            var body = new GameObject(name);
+            body.transform.position = position;
+            body.AddComponent<BoxCollider>();
+            return body;
+        }
+
+        protected static GroundMarker Marker()
+        {
+            var marker = new GameObject("Marker").AddComponent<GroundMarker>();
+            marker.markerX = new GameObject("X").transform;
+            marker.markerZHolder = new GameObject("Z").transform;
+            marker.markerZ1 = new GameObject("Z1").transform;
+            marker.markerZ2 = new GameObject("Z2").transform;
+            marker.markerX.parent = marker.markerZ1.parent = marker.markerZ2.parent = marker.markerZHolder.parent = marker.transform;
+            return marker;
         }
     }
 }
