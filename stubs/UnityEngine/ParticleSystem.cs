@@ -5,11 +5,11 @@ namespace UnityEngine
     {
         private float _startSize, _startLifetime, _duration;
 
-        public bool isPlaying { get; private set; }
-
         public MainModule main => new MainModule(this);
 
-        public void Play() => isPlaying = true;
+        public void Play()
+        {
+        }
 
         /// <summary>
         /// Writes through to its system, as Unity's module does.

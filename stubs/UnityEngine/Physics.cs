@@ -34,7 +34,7 @@ namespace UnityEngine
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
                 if (near <= far && !inside)
-                    hits.Add(new RaycastHit { collider = collider, point = origin + dir * near, distance = near });
+                    hits.Add(new RaycastHit { collider = collider, point = origin + dir * near });
             }
             return hits.ToArray();
         }
