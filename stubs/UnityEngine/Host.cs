@@ -126,17 +126,19 @@ namespace UnityEngine
         {
             var colliders = Colliders();
             var bounds = colliders.Select(c => c.bounds).ToList();
+            var moving = colliders.Select(c => c.GetComponent<Rigidbody>() != null).ToList();
             var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var a = colliders[i];
                     var b = colliders[j];
-                    if ((a.GetComponent<Rigidbody>() != null || b.GetComponent<Rigidbody>() != null) && bounds[i].Intersects(bounds[j]))
+                    if ((moving[i] || moving[j]) && bounds[i].Intersects(bounds[j]))
                         touching.Add(a.id < b.id ? (a, b) : (b, a));
                 }
+            var enabled = new HashSet<Collider>(colliders);
             var entered = touching.Where(p => !_touching.Contains(p)).ToList();
-            var left = _touching.Where(p => !touching.Contains(p) && colliders.Contains(p.Item1) && colliders.Contains(p.Item2)).ToList();
+            var left = _touching.Where(p => !touching.Contains(p) && enabled.Contains(p.Item1) && enabled.Contains(p.Item2)).ToList();
             _touching = touching;
             foreach (var (a, b) in entered)
             {
