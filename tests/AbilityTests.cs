@@ -164,6 +164,7 @@ namespace Tests
             Assert.Equal(2, Object.FindObjectsOfType<VisualEffect>().Length);
             Run(0.5f);
             Assert.True(laser == null);
+            Assert.Empty(Object.FindObjectsOfType<VisualEffect>());
         }
 
         [Fact]

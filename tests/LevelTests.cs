@@ -46,6 +46,11 @@ namespace Tests
             Assert.All(enemies, e => Assert.Equal(
                 Quaternion.Euler(0, 45 * e.movementParameters.direction, 0) * new Vector3(0, 0, -4),
                 e.GetComponent<Rigidbody>().velocity));
+
+            var shifted = Scenes.MakePack(Pack.SpawningPattern.twolines, 4, 0);
+            shifted.packOffset = new Vector3(3, 0, 0);
+            LevelManager.inst.SpawnPack(shifted);
+            Assert.Equal(new float[] { 2, 4 }, enemies.Skip(95).Select(e => e.transform.position.x).Distinct().OrderBy(x => x));
         }
 
         [Fact]
@@ -58,7 +63,7 @@ namespace Tests
             manager.levels[0] = Scenes.MakeLevel(1f,
                 Scenes.MakeWave(false, Scenes.MakePack(Pack.SpawningPattern.box, 0, 0)),
                 Scenes.MakeWave(true, flank),
-                Scenes.MakeWave(false, Scenes.MakePack(Pack.SpawningPattern.box, 0, 4)));
+                Scenes.MakeWave(true, Scenes.MakePack(Pack.SpawningPattern.box, 0, 4)));
             Run(Program.Frame);
             var first = manager.enemyInstances.Single();
 

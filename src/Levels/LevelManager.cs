@@ -209,8 +209,8 @@ namespace Levels
         public void SpawnNextWave()
         {
             currentWave++;
-            // Past the last wave the level is won only if no tracked enemies remain; otherwise
-            // this returns without ending the level.
+            // Past the last wave the level is won only if no tracked enemies remain. The last
+            // wave's wait always waits for the clear, so that check finds none.
             if (currentWave >= levels[currentLevel].waves.Count)
             {
                 if (enemyInstances.Count == 0)
@@ -387,13 +387,13 @@ namespace Levels
                     int lineCount = 2;
                     // packSize / lineCount is integer division: packSize 5 gives 2 * enemySize.x.
                     float spacePerLine = pack.packSize / lineCount * pack.enemySize.x;
-                    float xOffset = pack.packOffset.x;
                     // packSize rows of two enemies each, so 2 * packSize spawn and count is not
                     // used here.
                     for (int i = 0; i < pack.packSize; i++)
                     {
+                        // offset already holds packOffset.x.
                         Vector3 lineStart = new Vector3(
-                            xOffset,
+                            0,
                             0,
                             i * pack.enemySize.z
                         );
@@ -427,7 +427,9 @@ namespace Levels
         IEnumerator _SpawnNextWave()
         {
             // With spawnIfNotClear set, the next wave is timed only and live enemies carry over.
-            if (!levels[currentLevel].waves[currentWave].spawnIfNotClear)
+            // The last wave always waits, as the win check after it runs once.
+            if (!levels[currentLevel].waves[currentWave].spawnIfNotClear
+                || currentWave == levels[currentLevel].waves.Count - 1)
             {
                 Debug.Log("Waiting until previous wave is cleared");
                 // Polls every 0.25 s. Enemies destroyed without EnemyDestroyed compare equal to

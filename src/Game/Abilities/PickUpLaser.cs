@@ -86,6 +86,8 @@ namespace Game.Abilities
                 yield return null;
             }
 
+            foreach (var h in _hits)
+                Destroy(h.effect.gameObject);
             Destroy(gameObject);
         }
 

@@ -42,6 +42,7 @@ namespace Game.Effects
         {
             currentScale = Vector3.one;
             markerZHolder.localScale = Vector3.one;
+            markerX.localScale = new Vector3(1f, markerX.localScale.y, markerX.localScale.z);
         
             //move children back to base positions
             markerZ1.localPosition = new Vector3(-1f*markerZbase.x, markerZbase.y, markerZbase.z);
