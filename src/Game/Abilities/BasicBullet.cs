@@ -41,13 +41,13 @@ namespace Game.Abilities
             {
                 if (_shooter != null)
                 {
-                    _shooter.DealDamage((int) _settings.damage);
+                    _shooter.DealDamage(_settings.damage);
                 }
             }
             else if (!other.CompareTag("ClearProjectiles"))
             {
                 // Any other non-"ClearProjectiles" collider must have a HealthSystem.
-                other.GetComponent<HealthSystem>().DealDamage((int) _settings.damage);
+                other.GetComponent<HealthSystem>().DealDamage(_settings.damage);
             }
             // Every trigger contact destroys the bullet, including clear-projectile zones.
             _Destroy();
