@@ -44,7 +44,7 @@ public class ContinuousMover : MonoBehaviour
         if (move)
         {
             // Either go to origin or target depending on the dir value
-            transform.localPosition += ((dir == 1 ? target : origin) - transform.localPosition).normalized * speed * Time.deltaTime; ;
+            transform.localPosition += ((dir == 1 ? target : origin) - transform.localPosition).normalized * speed * Time.deltaTime;
 
             // If the distance between the origin and the current position is less than moveAccuracy unit
             if (Vector3.Distance(transform.localPosition, origin) < moveAccuracy)
