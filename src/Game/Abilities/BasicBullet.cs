@@ -74,7 +74,7 @@ namespace Game.Abilities
         public static Vector3 DirectionToEuler(Vector3 direction)
         {
             return new Vector3(90, 0,
-                Vector3.Angle(new Vector3(0, 0, 1), direction) * (direction.x > 0 ? -1 : 1));
+                Vector3.Angle(Vector3.forward, direction) * (direction.x > 0 ? -1 : 1));
         }
 
         [System.Serializable]

@@ -86,7 +86,7 @@ namespace Game.Abilities
         {
             // This is the opposite sign to BasicBullet's, because here the angle is a yaw.
             return new Vector3(0,
-                Vector3.Angle(new Vector3(0, 0, 1), direction) * (direction.x > 0 ? 1 : -1), 0);
+                Vector3.Angle(Vector3.forward, direction) * (direction.x > 0 ? 1 : -1), 0);
         }
     }
 }
