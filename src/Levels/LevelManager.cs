@@ -90,7 +90,7 @@ namespace Levels
                     Transform newTile = Instantiate(floorTilePrefab);
                     // Centres the grid on the origin: floorSize.x 5 gives indices -2..2, while 4
                     // gives -2..1.
-                    newTile.transform.position = new Vector3((i - (int)(floorSize.x / 2)) * floorTileSize.x, 0, (j - (int)(floorSize.y / 2)) * floorTileSize.y);
+                    newTile.transform.position = new Vector3((i - floorSize.x / 2) * floorTileSize.x, 0, (j - floorSize.y / 2) * floorTileSize.y);
                     newTile.parent = floorHolder;
                     // Overrides the prefab's scale so each tile spans one grid cell.
                     newTile.localScale = new Vector3(floorTileSize.x, 1, floorTileSize.y);
@@ -239,8 +239,8 @@ namespace Levels
 
             // Centres the pack on x: packSize 4 with enemySize.x 1 gives -2, so columns 0..4 land
             // at -2..2 before rotation.
-            Vector3 offset = new Vector3(-pack.packSize * pack.enemySize.x / 2 + pack.packOffset.x
-                + 0, 0.5f, 15 + pack.packOffset.z);              //package size to do calculations with the x and z; y pos to center enemy; enemyZpos to not spawn them at the 
+            Vector3 offset = new Vector3(-pack.packSize * pack.enemySize.x / 2 + pack.packOffset.x,
+                0.5f, 15 + pack.packOffset.z);              //package size to do calculations with the x and z; y pos to center enemy; enemyZpos to not spawn them at the 
                                                                  //center of players position    
             Quaternion offsetRot = Quaternion.Euler(0, pack.direction * 45, 0); //Sets spawn pos according to correct angle.
 
