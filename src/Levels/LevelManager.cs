@@ -334,8 +334,8 @@ namespace Levels
                 // CIRCLE (circle)
                 case Pack.SpawningPattern.circle:
                     // ideal 0-format 
-                    int diameter2 = pack.packSize;
-                    Vector3 center2 = new Vector3(
+                    int circleDiameter = pack.packSize;
+                    Vector3 circleCenter = new Vector3(
                         pack.enemySize.x * pack.packSize / 2,
                         0,
                         pack.enemySize.z * pack.packSize / 2
@@ -349,8 +349,8 @@ namespace Levels
                             0,
                             rowIndex * pack.enemySize.z
                         );
-                        float distanceToCenter = (diameter2) / 2f * Mathf.Min(pack.enemySize.x, pack.enemySize.z);
-                        float distance = Vector3.Distance(center2, pos);
+                        float distanceToCenter = circleDiameter / 2f * Mathf.Min(pack.enemySize.x, pack.enemySize.z);
+                        float distance = Vector3.Distance(circleCenter, pos);
                         float buffer = 0.4f * pack.enemySize.magnitude;
 
                         // Keeps cells near the ring. enemySize (1,1,1) gives a buffer of about
