@@ -349,14 +349,14 @@ namespace Levels
                             0,
                             rowIndex * pack.enemySize.z
                         );
-                        float distanceToCenter = circleDiameter / 2f * Mathf.Min(pack.enemySize.x, pack.enemySize.z);
+                        float circleRadius = circleDiameter / 2f * Mathf.Min(pack.enemySize.x, pack.enemySize.z);
                         float distance = Vector3.Distance(circleCenter, pos);
                         float buffer = 0.4f * pack.enemySize.magnitude;
 
                         // Keeps cells near the ring. enemySize (1,1,1) gives a buffer of about
                         // 0.69, and with packSize 4 the radius is 2, so distances from 1.31 to
                         // 2.69 pass. The y size also widens the buffer.
-                        if (Mathf.Abs(distance - distanceToCenter) <= buffer)
+                        if (Mathf.Abs(distance - circleRadius) <= buffer)
                         {
                             SpawnEnemy(pos);
                         }
