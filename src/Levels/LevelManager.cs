@@ -240,7 +240,7 @@ namespace Levels
             // Centres the pack on x: packSize 4 with enemySize.x 1 gives -2, so columns 0..4 land
             // at -2..2 before rotation.
             Vector3 offset = new Vector3(-pack.packSize * pack.enemySize.x / 2 + pack.packOffset.x,
-                0.5f, 15 + pack.packOffset.z);              //package size to do calculations with the x and z; y pos to center enemy; enemyZpos to not spawn them at the 
+                0.5f, 15 + pack.packOffset.z);                 //package size to do calculations with the x and z; y pos to center enemy; enemyZpos to not spawn them at the 
                                                                  //center of players position    
             Quaternion offsetRot = Quaternion.Euler(0, pack.direction * 45, 0); //Sets spawn pos according to correct angle.
 
